@@ -633,7 +633,7 @@ namespace Quaridor.Client.eNetBoot
                     this.Height = 420;
                     G_ShowFlashThread.Abort();
                     this.bReConnectiong.Enabled = true;
-                    G_IS_OFFLINE_MODEL = true;
+                    G_IS_OFFLINE_MODEL = false;
                     _Is_FILE_UPDATE_OK = -1;
                 }
             }
