@@ -486,7 +486,7 @@ namespace Quaridor.Client.eNetBoot
                             {
                                 File.Delete(f_client_fileNameBak);
                             }
-                            if (f_client_filename == "eNetBoot.dll")
+                            if (f_client_filename != "eNetBoot.dll")
                             {
                                 if (File.Exists(f_client_fileName))
                                 {
