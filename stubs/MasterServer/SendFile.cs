@@ -1,6 +1,7 @@
 // 替身（stand-in）：代替文件交换服务，提供更新文件目录下的文件。
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using Quaridor.FileExchangeService;
 
@@ -16,23 +17,31 @@ namespace Quaridor.Core
             return null;
         }
 
+        /// <summary>
+        /// 更新文件目录（以目录分隔符结尾）
+        /// </summary>
+        private static string OnGetUpdateRoot()
+        {
+            return Path.GetFullPath(MasterServer.G_UpdateDirectory).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+        }
+
         public string OnGetFileDownList(string sParam)
         {
-            string myRoot = Path.GetFullPath(MasterServer.G_UpdateDirectory).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            string myRoot = OnGetUpdateRoot();
             List<string> myFileList = new List<string>();
             foreach (string myFile in Directory.GetFiles(myRoot, "*", SearchOption.AllDirectories))
             {
                 FileInfo myFileInfo = new FileInfo(myFile);
                 string myServerFile = myFile.Substring(myRoot.Length);
                 string mySubDir = Path.GetDirectoryName(myServerFile).Replace(Path.DirectorySeparatorChar, '\\');
-                myFileList.Add(myServerFile + "|" + myFileInfo.Name + "|" + mySubDir + "|" + myFileInfo.Length + "|" + myFileInfo.LastWriteTime.ToString("yyyy-MM-dd HH:mm:ss"));
+                myFileList.Add(myServerFile + "|" + myFileInfo.Name + "|" + mySubDir + "|" + myFileInfo.Length + "|" + myFileInfo.LastWriteTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture));
             }
             return string.Join(",", myFileList);
         }
 
         public bool OnGetFileBytes(string sServerFileName, int iStart, int iCount, ref byte[] bytes)
         {
-            string myRoot = Path.GetFullPath(MasterServer.G_UpdateDirectory).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            string myRoot = OnGetUpdateRoot();
             string myFile = Path.GetFullPath(myRoot + sServerFileName);
             if (!myFile.StartsWith(myRoot) || !File.Exists(myFile))
             {

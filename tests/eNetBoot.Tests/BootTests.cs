@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
 using Xunit;
@@ -11,6 +12,26 @@ namespace Quaridor.Client.eNetBoot.Tests
         private static bool IsWaitingForRetry(Form f)
         {
             return f.Height == 420 && f.Cursor == Cursors.Default;
+        }
+
+        [Fact]
+        public void StartPutsDownloadedBootInPlaceBeforeLoadingIt()
+        {
+            string myDir = Path.Combine(Path.GetTempPath(), "eNetBootStart" + Guid.NewGuid().ToString("N")) + "/";
+            Directory.CreateDirectory(myDir);
+            File.Copy(G_BaseDir + "eNetBootStart.exe", myDir + "eNetBootStart.exe");
+            File.WriteAllText(myDir + "eNetBoot.dll", "old boot");
+            File.WriteAllText(myDir + "~eNetBoot.dll", "new boot");
+            ProcessStartInfo myStartInfo = new ProcessStartInfo("mono", myDir + "eNetBootStart.exe");
+            myStartInfo.UseShellExecute = false;
+            myStartInfo.RedirectStandardError = true;
+            Process myStart = Process.Start(myStartInfo);
+            Assert.Contains("eNetBoot", myStart.StandardError.ReadToEnd());
+            myStart.WaitForExit();
+            //替换后的文件不是程序集，加载失败，启动程序退出
+            Assert.Equal("new boot", File.ReadAllText(myDir + "eNetBoot.dll"));
+            Assert.False(File.Exists(myDir + "~eNetBoot.dll"));
+            Directory.Delete(myDir, true);
         }
 
         [Fact]
