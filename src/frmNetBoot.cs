@@ -653,14 +653,22 @@ namespace Quaridor.Client.eNetBoot
             {
                 for (int i = 0; i < 188; i++)
                 {
-                    wLableLODING.ForeColor = Color.FromArgb(i, i, i);                   
+                    OnSetLodingColor(i);
                     System.Threading.Thread.Sleep(4);
                 }
                 for (int i = 188; i > 0; i--)
                 {                    
-                    wLableLODING.ForeColor = Color.FromArgb(i, i, i);
+                    OnSetLodingColor(i);
                     System.Threading.Thread.Sleep(5);
                 }
+            }
+        }
+        //在界面线程设置加载动画的颜色（Mono下后台线程直接设置会与界面绘制冲突）
+        private void OnSetLodingColor(int i)
+        {
+            if (this.IsHandleCreated)
+            {
+                this.BeginInvoke((MethodInvoker)delegate { wLableLODING.ForeColor = Color.FromArgb(i, i, i); });
             }
         }
         /// <summary>

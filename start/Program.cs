@@ -29,10 +29,6 @@ namespace Quaridor.Client.eNetBoot
         [MethodImpl(MethodImplOptions.NoInlining)]
         static void OnShowNetBootForm()
         {
-            //Mono下后台线程关闭引导界面后，消息循环要等下一个事件才继续，计时器定时唤醒它
-            System.Windows.Forms.Timer myWakeTimer = new System.Windows.Forms.Timer();
-            myWakeTimer.Interval = 100;
-            myWakeTimer.Start();
             new Boot().OnShowNetBootForm();
         }
     }

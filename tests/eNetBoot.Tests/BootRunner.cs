@@ -131,6 +131,10 @@ namespace Quaridor.Client.eNetBoot.Tests
             {
                 new Boot().OnShowNetBootForm();
             }
+            catch (ObjectDisposedException) when (myStep == steps.Length)
+            {
+                //Mono：引导界面已从连接线程关闭(OnSaveConifgIni)，ShowDialog结束时偶尔已被释放
+            }
             finally
             {
                 myTimer.Dispose();
@@ -165,8 +169,9 @@ namespace Quaridor.Client.eNetBoot.Tests
         {
             return delegate
             {
-                Form myForm = OpenForms().FirstOrDefault(f => f.Name == sFormName && f.Visible);
-                if (myForm == null || !check(myForm))
+                Form[] myForms = OpenForms();
+                Form myForm = myForms.FirstOrDefault(f => f.Name == sFormName && f.Visible);
+                if (myForm == null || myForms.Any(f => BoxText(f) != null) || !check(myForm))
                 {
                     return false;
                 }
