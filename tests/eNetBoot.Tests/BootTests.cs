@@ -150,12 +150,18 @@ namespace Quaridor.Client.eNetBoot.Tests
                 Step("FormLogin", f => (Find(f, "tUserName").Text = "admin") != "", "bLogin"));
         }
 
+        //更新目录的plug下放插件，企业登录配置表指向类sFullClassName
+        private static void OnResetWithPlugin(string sFullClassName)
+        {
+            OnReset(Ini(G_ServerPort), true, "shop01|true|MyCustomLogin.dll|" + sFullClassName);
+            Directory.CreateDirectory(G_UpdateDir + "plug");
+            File.Copy(G_BaseDir + "MyCustomLogin.dll", G_UpdateDir + "plug/MyCustomLogin.dll");
+        }
+
         [Fact]
         public void CustomLoginPluginFromUpdate()
         {
-            OnReset(Ini(G_ServerPort), true, "shop01|true|MyCustomLogin.dll|Enterprise.CustomLogin.MyCustomLogin");
-            Directory.CreateDirectory(G_UpdateDir + "plug");
-            File.Copy(G_BaseDir + "MyCustomLogin.dll", G_UpdateDir + "plug/MyCustomLogin.dll");
+            OnResetWithPlugin("Enterprise.CustomLogin.MyCustomLogin");
             OnRunBoot(Step("FormMyLogin", f => f.GetType().Assembly.Location.Contains("plug") && Find(f, "lServer").Text == "TCP://127.0.0.1:" + G_ServerPort
                 && Find(f, "lCID").Text == "shop01" && Find(f, "tUserName").Text == "admin", "bLogin"));
         }
@@ -163,9 +169,7 @@ namespace Quaridor.Client.eNetBoot.Tests
         [Fact]
         public void CustomLoginClassMissingShowsError()
         {
-            OnReset(Ini(G_ServerPort), true, "shop01|true|MyCustomLogin.dll|Enterprise.CustomLogin.NoSuchLogin");
-            Directory.CreateDirectory(G_UpdateDir + "plug");
-            File.Copy(G_BaseDir + "MyCustomLogin.dll", G_UpdateDir + "plug/MyCustomLogin.dll");
+            OnResetWithPlugin("Enterprise.CustomLogin.NoSuchLogin");
             OnRunBoot(Box("未能获取[Enterprise.CustomLogin.NoSuchLogin]", DialogResult.OK));
             Assert.DoesNotContain("FormLogin", G_Seen);
             Assert.DoesNotContain("FormMyLogin", G_Seen);
