@@ -9,6 +9,7 @@ namespace Quaridor.Client.eNetBoot
             frmNetBoot f = new frmNetBoot();
             // Blocks the caller until the user closes the settings window.
             f.ShowDialog();
+            f.Dispose();
         }
     }
 }

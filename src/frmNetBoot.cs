@@ -191,9 +191,10 @@ namespace Quaridor.Client.eNetBoot
         {
             string my_dllFileName = System.Windows.Forms.Application.StartupPath + "\\plug\\" + sDllFileName;
             string my_customClassFullName = sFullClassName;
-            if (!IsPathUnderDirectory(System.Windows.Forms.Application.StartupPath + "\\plug\\", my_dllFileName))
+            if (!IsPathUnderDirectory(System.Windows.Forms.Application.StartupPath + "\\plug\\", my_dllFileName) || !File.Exists(my_dllFileName))
             {
                 System.Windows.Forms.MessageBox.Show("未能获取[" + my_customClassFullName + "]的客户端对象界面元素数据(" + my_dllFileName + "),请联系系统管理员!");
+                Close();
                 return;
             }
             //指定加载dll
@@ -203,6 +204,7 @@ namespace Quaridor.Client.eNetBoot
             if (myType == null)
             {
                 System.Windows.Forms.MessageBox.Show("未能获取[" + my_customClassFullName + "]的客户端对象界面元素数据(" + my_dllFileName + "),请联系系统管理员!");
+                Close();
             }
             else
             {
@@ -226,11 +228,12 @@ namespace Quaridor.Client.eNetBoot
             lMessage.Text = "正在读取连接总调度服务器参数，请稍等... ...";
             this.Refresh();
             //显示读取客户端参数
+            System.IO.StreamReader myStreamReader = null;
             try
             {
                 string myfileName = System.AppDomain.CurrentDomain.BaseDirectory + "\\" + _INI_FILE_NAME;
                 FileStream myfs = new FileStream(myfileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-                System.IO.StreamReader myStreamReader = new System.IO.StreamReader(myfs, System.Text.Encoding.UTF8);
+                myStreamReader = new System.IO.StreamReader(myfs, System.Text.Encoding.UTF8);
                 string readStr = null;
                 string itemName = "";
                 string myItemValue = "";
@@ -290,6 +293,10 @@ namespace Quaridor.Client.eNetBoot
             }
             catch (Exception ex)
             {
+                if (myStreamReader != null)
+                {
+                    myStreamReader.Close();
+                }
                 WTextLogManager.WriteLogTxtFileMessage("读取client.ini配置文件异常：" + ex.ToString() );
                 MessageBox.Show("读取客户端配置参数文件client.ini异常：" + ex.ToString(), "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 this.Height = 420;
@@ -331,6 +338,7 @@ namespace Quaridor.Client.eNetBoot
                 System.Windows.Forms.MessageBox.Show("文件更新服务器信息为空，更新文件失败！");
                 return downBaseFileOK;
             };
+            FileStream myfs = null;
             try
             {
                 //根据sFileUpdateServerInfo信息，生成文件更新接口
@@ -413,7 +421,7 @@ namespace Quaridor.Client.eNetBoot
                         {
                             System.IO.Directory.CreateDirectory(AppDomain.CurrentDomain.BaseDirectory + f_client_subDir);
                         }
-                        FileStream myfs = new FileStream(f_client_fileNameNew, FileMode.OpenOrCreate, FileAccess.Write);
+                        myfs = new FileStream(f_client_fileNameNew, FileMode.OpenOrCreate, FileAccess.Write);
                         BinaryWriter reader = new BinaryWriter(myfs);
 
                         //设置进度条大小
@@ -426,16 +434,22 @@ namespace Quaridor.Client.eNetBoot
                         {
                             iTakeFileBytes = int.Parse(remaining_size.ToString());
                             getDown = m_Sfl.OnGetFileBytes(f_server_filename, 0, iTakeFileBytes, ref downFileStreams);
-                            reader.Write(downFileStreams, 0, iTakeFileBytes);
+                            if (getDown)
+                            {
+                                reader.Write(downFileStreams, 0, iTakeFileBytes);
+                            }
                             remaining_size = 0;
                         }
                         else
                         {
                             getDown = m_Sfl.OnGetFileBytes(f_server_filename, 0, ONE_TRANC_BYTE_COUNT, ref downFileStreams);
-                            reader.Write(downFileStreams, 0, iTakeFileBytes);
+                            if (getDown)
+                            {
+                                reader.Write(downFileStreams, 0, iTakeFileBytes);
+                            }
                             remaining_size = remaining_size - iTakeFileBytes;
                         }
-                        bool getDownSucceed = true;
+                        bool getDownSucceed = getDown;
                         string lablelMessage = lDownFileMsg.Text;
                         while (remaining_size > 0 )
                         {
@@ -534,6 +548,10 @@ namespace Quaridor.Client.eNetBoot
             }
             catch (Exception ex0)
             {
+                if (myfs != null)
+                {
+                    myfs.Close();
+                }
                 downBaseFileOK = false;
                 MessageBox.Show("更新文件异常：" + ex0.Message, "系统提示");
             }
@@ -589,6 +607,10 @@ namespace Quaridor.Client.eNetBoot
                     if (MessageBox.Show("读取总调度服务器中配置的文件更新服务器信息失败：\r\n" + errMsg + "\r\n  确认要继续登录系统？", "系统提示", MessageBoxButtons.YesNo, MessageBoxIcon.Question,MessageBoxDefaultButton .Button1 ) == DialogResult.No)
                     {
                         this.Close();
+                    }
+                    else
+                    {
+                        _Is_FILE_UPDATE_OK = 1;
                     }
                 }
                 else
@@ -805,7 +827,11 @@ namespace Quaridor.Client.eNetBoot
 
                 mysw.Close();
                 myfs.Close();
-                this.Close();
+                //连接线程中保存时不关闭窗体
+                if (!this.InvokeRequired)
+                {
+                    this.Close();
+                }
             }
             catch (Exception err)
             {

@@ -133,7 +133,7 @@ namespace Quaridor.Client.eNetBoot.Tests
             }
             catch (ObjectDisposedException) when (myStep == steps.Length)
             {
-                //Mono：引导界面已从连接线程关闭(OnSaveConifgIni)，ShowDialog结束时偶尔已被释放
+                //Mono：引导界面从连接线程关闭时（回答“否”），ShowDialog结束时偶尔已被释放
             }
             finally
             {

@@ -107,10 +107,11 @@ namespace Quaridor.Client.eNetBoot.Tests
             Assert.Equal("new boot", File.ReadAllText(G_BaseDir + "~eNetBoot.dll"));
             Assert.Equal(myBoot, File.ReadAllBytes(G_BaseDir + "eNetBoot.dll"));
 
-            //总调度服务器没有配置文件更新服务器：询问是否继续，“否”关闭引导界面
+            //总调度服务器没有配置文件更新服务器：询问是否继续，“否”关闭引导界面，“是”不更新直接登录
             OnReset(Ini(G_ServerPort), false, "shop01|");
             OnRunBoot(Box("读取总调度服务器中配置的文件更新服务器信息失败", DialogResult.No));
             Assert.DoesNotContain("FormLogin", G_Seen);
+            OnRunBoot(Box("读取总调度服务器中配置的文件更新服务器信息失败", DialogResult.Yes), Step("FormLogin", f => true, "bCancel"));
         }
 
         [Fact]
@@ -138,6 +139,19 @@ namespace Quaridor.Client.eNetBoot.Tests
                     return IsWaitingForRetry(f);
                 }, "bReConnectiong"),
                 Step("FormLogin", f => Find(f, "lServer").Text == "TCP://127.0.0.1:" + G_ServerPort, "bCancel"));
+
+            //更新失败后引导界面留下等待重试
+            OnReset(Ini(G_ServerPort), true, "shop01|");
+            Directory.Delete(G_UpdateDir);
+            OnRunBoot(
+                Box("更新文件异常", DialogResult.OK),
+                Box("文件更新过程发生了错误", DialogResult.OK),
+                Step("frmNetBoot", f =>
+                {
+                    Directory.CreateDirectory(G_UpdateDir);
+                    return IsWaitingForRetry(f);
+                }, "bReConnectiong"),
+                Step("FormLogin", f => true, "bCancel"));
         }
 
         [Fact]
@@ -167,12 +181,16 @@ namespace Quaridor.Client.eNetBoot.Tests
         }
 
         [Fact]
-        public void CustomLoginClassMissingShowsError()
+        public void CustomLoginClassOrPluginMissingShowsError()
         {
             OnResetWithPlugin("Enterprise.CustomLogin.NoSuchLogin");
             OnRunBoot(Box("未能获取[Enterprise.CustomLogin.NoSuchLogin]", DialogResult.OK));
             Assert.DoesNotContain("FormLogin", G_Seen);
             Assert.DoesNotContain("FormMyLogin", G_Seen);
+
+            //更新目录中没有企业登录配置的插件
+            OnReset(Ini(G_ServerPort), true, "shop01|true|NoSuchLogin.dll|Enterprise.CustomLogin.MyCustomLogin");
+            OnRunBoot(Box("未能获取[Enterprise.CustomLogin.MyCustomLogin]", DialogResult.OK));
         }
     }
 }
