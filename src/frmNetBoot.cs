@@ -47,41 +47,12 @@ namespace Quaridor.Client.eNetBoot
         //CustomLogin
         public delegate void Client_Login_OK_EventHandler(string sCidUserID);
 
-        private Client_Login_OK_EventHandler _clientLoginOkHandler;
-
-        public event Client_Login_OK_EventHandler Client_Login_Ok_Event
-        {
-            add
-            {
-                Client_Login_OK_EventHandler handler2;
-                Client_Login_OK_EventHandler handler = _clientLoginOkHandler;
-                do
-                {
-                    handler2 = handler;
-                    Client_Login_OK_EventHandler handler3 = (Client_Login_OK_EventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange<Client_Login_OK_EventHandler>(ref _clientLoginOkHandler, handler3, handler2);
-                }
-                while ((object)handler != (object)handler2);
-            }
-
-            remove
-            {
-                Client_Login_OK_EventHandler handler9;
-                Client_Login_OK_EventHandler handler8 = _clientLoginOkHandler;
-                do
-                {
-                    handler9 = handler8;
-                    Client_Login_OK_EventHandler handler10 = (Client_Login_OK_EventHandler)Delegate.Remove(handler9, value);
-                    handler8 = System.Threading.Interlocked.CompareExchange<Client_Login_OK_EventHandler>(ref _clientLoginOkHandler, handler10, handler9);
-                }
-                while ((object)handler8 != (object)handler9);
-            }
-        }
+        public event Client_Login_OK_EventHandler Client_Login_Ok_Event;
         public void OnClient_Login_Ok_MESSAGE(string sCidUserID)
         {
-            if (_clientLoginOkHandler != null)
+            if (Client_Login_Ok_Event != null)
             {
-                _clientLoginOkHandler(sCidUserID);
+                Client_Login_Ok_Event(sCidUserID);
             }
         }
 
