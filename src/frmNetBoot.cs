@@ -105,10 +105,10 @@ namespace Quaridor.Client.eNetBoot
             try
             {
                 _Is_FILE_UPDATE_OK = 0;
-                string iniFileName = AppDomain.CurrentDomain.BaseDirectory + "boot.jpg";
-                if (File.Exists(iniFileName))
+                string bootImageFileName = AppDomain.CurrentDomain.BaseDirectory + "boot.jpg";
+                if (File.Exists(bootImageFileName))
                 {
-                    Image backgrImg = Image.FromFile(iniFileName);
+                    Image backgrImg = Image.FromFile(bootImageFileName);
                     this.picBox.Image = backgrImg;
                     this.picBox.BackgroundImageLayout = ImageLayout.None;
                     Thread.Sleep(2000);
@@ -275,7 +275,7 @@ namespace Quaridor.Client.eNetBoot
             lMessage.Text = "正在读取连接总调度服务器参数，请稍等... ...";
             //设置全局可以访问文本对象  
             Control.CheckForIllegalCrossThreadCalls = false;
-            G_ShowFlashThread = new Thread(new ThreadStart(NewMethod));
+            G_ShowFlashThread = new Thread(new ThreadStart(OnShowLoadingFlash));
             G_ShowFlashThread.IsBackground = true;
             G_ShowFlashThread.Start();
             this.bReConnectiong_Click(sender, e);
@@ -393,7 +393,7 @@ namespace Quaridor.Client.eNetBoot
                             System.IO.Directory.CreateDirectory(AppDomain.CurrentDomain.BaseDirectory + f_client_subDir);
                         }
                         myfs = new FileStream(f_client_fileNameNew, FileMode.OpenOrCreate, FileAccess.Write);
-                        BinaryWriter reader = new BinaryWriter(myfs);
+                        BinaryWriter writer = new BinaryWriter(myfs);
 
                         //设置进度条大小
                         progressBarFile.Maximum = int.Parse(f_file_size.ToString());
@@ -407,7 +407,7 @@ namespace Quaridor.Client.eNetBoot
                             getDown = m_Sfl.OnGetFileBytes(f_server_filename, 0, iTakeFileBytes, ref downFileStreams);
                             if (getDown)
                             {
-                                reader.Write(downFileStreams, 0, iTakeFileBytes);
+                                writer.Write(downFileStreams, 0, iTakeFileBytes);
                             }
                             remaining_size = 0;
                         }
@@ -416,7 +416,7 @@ namespace Quaridor.Client.eNetBoot
                             getDown = m_Sfl.OnGetFileBytes(f_server_filename, 0, ONE_TRANC_BYTE_COUNT, ref downFileStreams);
                             if (getDown)
                             {
-                                reader.Write(downFileStreams, 0, iTakeFileBytes);
+                                writer.Write(downFileStreams, 0, iTakeFileBytes);
                             }
                             remaining_size = remaining_size - iTakeFileBytes;
                         }
@@ -453,10 +453,10 @@ namespace Quaridor.Client.eNetBoot
                             }
                             else
                             {
-                                reader.Write(downFileStreams, 0, iTakeFileBytes);
+                                writer.Write(downFileStreams, 0, iTakeFileBytes);
                             }
                         }
-                        reader.Close();
+                        writer.Close();
                         myfs.Close();
                         if (!getDownSucceed)
                         {
@@ -637,27 +637,26 @@ namespace Quaridor.Client.eNetBoot
             }
         }
 
-        private void NewMethod()
+        private void OnShowLoadingFlash()
         {
             //设置全局可以访问文本对象     
             Control.CheckForIllegalCrossThreadCalls = false;
-            Color mycolor = this.wLableLODING.ForeColor;
             while (true)
             {
                 for (int i = 0; i < 188; i++)
                 {
-                    OnSetLodingColor(i);
+                    OnSetLoadingColor(i);
                     System.Threading.Thread.Sleep(4);
                 }
                 for (int i = 188; i > 0; i--)
                 {                    
-                    OnSetLodingColor(i);
+                    OnSetLoadingColor(i);
                     System.Threading.Thread.Sleep(5);
                 }
             }
         }
         //在界面线程设置加载动画的颜色（Mono下后台线程直接设置会与界面绘制冲突）
-        private void OnSetLodingColor(int i)
+        private void OnSetLoadingColor(int i)
         {
             if (this.IsHandleCreated)
             {
