@@ -161,20 +161,19 @@ namespace Quaridor.Client.eNetBoot
         private void OnCallMyCustomLoginGui(string sDllFileName,string sFullClassName)
         {
             string my_dllFileName = System.Windows.Forms.Application.StartupPath + "\\plug\\" + sDllFileName;
-            string my_customClassFullName = sFullClassName;
             if (!IsPathUnderDirectory(System.Windows.Forms.Application.StartupPath + "\\plug\\", my_dllFileName) || !File.Exists(my_dllFileName))
             {
-                System.Windows.Forms.MessageBox.Show("未能获取[" + my_customClassFullName + "]的客户端对象界面元素数据(" + my_dllFileName + "),请联系系统管理员!");
+                System.Windows.Forms.MessageBox.Show("未能获取[" + sFullClassName + "]的客户端对象界面元素数据(" + my_dllFileName + "),请联系系统管理员!");
                 Close();
                 return;
             }
             //指定加载dll
             Assembly myAssembly = Assembly.LoadFrom(my_dllFileName);
             //获取指定的类型，返回Type对象     
-            Type myType = myAssembly.GetType(my_customClassFullName);
+            Type myType = myAssembly.GetType(sFullClassName);
             if (myType == null)
             {
-                System.Windows.Forms.MessageBox.Show("未能获取[" + my_customClassFullName + "]的客户端对象界面元素数据(" + my_dllFileName + "),请联系系统管理员!");
+                System.Windows.Forms.MessageBox.Show("未能获取[" + sFullClassName + "]的客户端对象界面元素数据(" + my_dllFileName + "),请联系系统管理员!");
                 Close();
             }
             else
@@ -182,7 +181,7 @@ namespace Quaridor.Client.eNetBoot
                 //创建一个对象
                 IMyCustomLogin myCustomLogin1 = (IMyCustomLogin)Activator.CreateInstance(myType);
                 Dictionary<string, string> myDict = new Dictionary<string, string>();
-                myDict.Add("masterchannel", _MASTER_CHANNEL.ToString());
+                myDict.Add("masterchannel", _MASTER_CHANNEL);
                 myDict.Add("masterport", _MASTER_PORT.ToString());
                 myDict.Add("masterserviceip", _MASTER_IP);
                 myDict.Add("cid", _CID);
@@ -252,7 +251,7 @@ namespace Quaridor.Client.eNetBoot
                 myStreamReader.Close();
 
                 //判定总调通讯参数是否齐全
-                if (string.IsNullOrEmpty(_MASTER_IP) || string.IsNullOrEmpty(_MASTER_PORT.ToString()) || string.IsNullOrEmpty(_MASTER_CHANNEL.ToString()))
+                if (string.IsNullOrEmpty(_MASTER_IP) || string.IsNullOrEmpty(_MASTER_PORT.ToString()) || string.IsNullOrEmpty(_MASTER_CHANNEL))
                 {
                     MessageBox.Show("读取客户端配置参数文件client.ini未能获取服务器连接信息，请检查客户端参数配置！", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     this.Height = 420;
@@ -308,7 +307,7 @@ namespace Quaridor.Client.eNetBoot
             {
                 System.Windows.Forms.MessageBox.Show("文件更新服务器信息为空，更新文件失败！");
                 return downBaseFileOK;
-            };
+            }
             FileStream myfs = null;
             try
             {
@@ -336,7 +335,7 @@ namespace Quaridor.Client.eNetBoot
 
                     if (fileItempropertys.Length < 5)
                     {
-                        continue; ;
+                        continue;
                     }
                     string f_server_filename = fileItempropertys[0];
                     string f_client_filename = fileItempropertys[1];
@@ -805,7 +804,7 @@ namespace Quaridor.Client.eNetBoot
             }
             catch (Exception err)
             {
-                MessageBox.Show("保存配置的参数失败：" + err.Message.ToString(), "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                MessageBox.Show("保存配置的参数失败：" + err.Message, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
         }
         /// <summary>
@@ -841,7 +840,7 @@ namespace Quaridor.Client.eNetBoot
         private void picBox_MouseDown(object sender, MouseEventArgs e)
         {
             ReleaseCapture();
-            SendMessage(this.Handle, WM_SYSCOMMAND, SC_MOVE + 2, 0);
+            SendMessage(this.Handle, WM_SYSCOMMAND, SC_MOVE + HTCAPTION, 0);
         }
 
         /// <summary>
